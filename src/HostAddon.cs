@@ -10,6 +10,7 @@ using LabFusion.Scene;
 using LabFusion.Senders;
 using MelonLoader;
 using UnityEngine;
+[assembly: MelonInfo(typeof(BubbleInfinity.HostAddon),"HostAddon","1.0.0",null)]
 
 namespace BubbleInfinity;
 
