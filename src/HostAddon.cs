@@ -48,10 +48,10 @@ public sealed class HostAddon : MelonMod
     internal static bool HandleGuest(ReceivedMessage received)
     {
         if(!Destination||!NetworkInfo.IsHost)return false;
-        var events=received.ReadData<ComponentPathData>();
+        var componentPath=received.ReadData<ComponentPathData>();
         // Only events on the object named BI_Return_Request are taken; every other RPC event
         // returns false and is handled as usual.
-        if(!(events.TryGetComponent<RPCEvent,RPCEventExtender>(RPCEvent.HashTable,out var evt))||!evt||evt.gameObject.name!="BI_Return_Request")return false;
+        if(!componentPath.TryGetComponent<RPCEvent,RPCEventExtender>(RPCEvent.HashTable,out var evt)||!evt||evt.gameObject.name!="BI_Return_Request")return false;
         // From here on, true means the packet is consumed even when no teleport follows.
         if(!received.Sender.HasValue)return true;
         byte id=received.Sender.Value; var pid=PlayerIDManager.GetPlayerID(id);
