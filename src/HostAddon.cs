@@ -74,6 +74,6 @@ internal static class ReturnRequestPatch
         // Returning false from a Harmony prefix skips the original handler, so a consumed return
         // request is never run as a normal RPC event; any failure falls through to the original.
         try { return !HostAddon.HandleGuest(received);}
-        catch(Exception ex){ ((MelonBase)HostAddon.Instance)?.LoggerInstance.Warning("Guest return request: "+ex.Message);return true;}
+        catch(Exception ex){ HostAddon.Instance?.LoggerInstance.Warning("Guest return request: "+ex.Message);return true;}
     }
 }
